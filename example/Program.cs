@@ -58,10 +58,13 @@ public static class Program
 	public static void Act(string action)
 	{
 		GameObject screen = ActiveScreen();
-		GameObject button = GameObject.Find("/UI Root/Camera/" + screen.name + "/Scrollview/Grid/" + action);
 		if (action == "resume")
+		{
 			screen.SendMessage("OnApplicationPause", false);
-		else if (button == null)
+			return;
+		}
+		GameObject button = GameObject.Find("/UI Root/Camera/" + screen.name + "/Scrollview/Grid/" + action);
+		if (button == null)
 			Console.WriteLine("no button " + action + " on " + screen.name);
 		else
 			button.SendMessage("OnClick");
