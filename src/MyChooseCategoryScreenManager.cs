@@ -141,7 +141,7 @@ public class MyChooseCategoryScreenManager : MonoBehaviour
 		// The cast to float matters here: integer division would show 0 until a category is fully
 		// solved. If a category has no levels, the total is 0 and the float result is NaN, or
 		// Infinity when solved is above 0.
-		Button_Category1.GetComponent<MyStageButtonManager>().StageProgressValue = (float) numberOfSolvedLevelsFromCategory / (float) totalNumberOfLevelsFromCategory;
+		Button_Category1.GetComponent<MyStageButtonManager>().StageProgressValue = (float) numberOfSolvedLevelsFromCategory / totalNumberOfLevelsFromCategory;
 		// The cast to int truncates rather than rounds, so 29 of 30 shows 96%, and 100% only
 		// appears when every level is solved.
 		int percentOfCompletion = (int) ((float) numberOfSolvedLevelsFromCategory / totalNumberOfLevelsFromCategory * 100);
@@ -150,49 +150,49 @@ public class MyChooseCategoryScreenManager : MonoBehaviour
 		// Category 2
 		numberOfSolvedLevelsFromCategory = MyDatabaseManager.GetNumberOfSolvedLevelFromDB(2);
 		totalNumberOfLevelsFromCategory =  MyDatabaseManager.LoadNumberOfLevelsFromDB(2);
-		Button_Category2.GetComponent<MyStageButtonManager>().StageProgressValue = (float) numberOfSolvedLevelsFromCategory / (float) totalNumberOfLevelsFromCategory;
+		Button_Category2.GetComponent<MyStageButtonManager>().StageProgressValue = (float) numberOfSolvedLevelsFromCategory / totalNumberOfLevelsFromCategory;
 		percentOfCompletion = (int) ((float) numberOfSolvedLevelsFromCategory / totalNumberOfLevelsFromCategory * 100);
 		Button_Category2.GetComponent<MyStageButtonManager>().StageProgressBarText = Localization.Get("Completed") + ":" + percentOfCompletion.ToString()+"%" ;
 		
 		// Category 3
 		numberOfSolvedLevelsFromCategory = MyDatabaseManager.GetNumberOfSolvedLevelFromDB(3);
 		totalNumberOfLevelsFromCategory =  MyDatabaseManager.LoadNumberOfLevelsFromDB(3);
-		Button_Category3.GetComponent<MyStageButtonManager>().StageProgressValue = (float) numberOfSolvedLevelsFromCategory / (float) totalNumberOfLevelsFromCategory;
+		Button_Category3.GetComponent<MyStageButtonManager>().StageProgressValue = (float) numberOfSolvedLevelsFromCategory / totalNumberOfLevelsFromCategory;
 		percentOfCompletion = (int) ((float) numberOfSolvedLevelsFromCategory / totalNumberOfLevelsFromCategory * 100);
 		Button_Category3.GetComponent<MyStageButtonManager>().StageProgressBarText = Localization.Get("Completed") + ":" + percentOfCompletion.ToString()+"%" ;
 		
 		// Category 4
 		numberOfSolvedLevelsFromCategory = MyDatabaseManager.GetNumberOfSolvedLevelFromDB(4);
 		totalNumberOfLevelsFromCategory =  MyDatabaseManager.LoadNumberOfLevelsFromDB(4);
-		Button_Category4.GetComponent<MyStageButtonManager>().StageProgressValue = (float) numberOfSolvedLevelsFromCategory / (float) totalNumberOfLevelsFromCategory;
+		Button_Category4.GetComponent<MyStageButtonManager>().StageProgressValue = (float) numberOfSolvedLevelsFromCategory / totalNumberOfLevelsFromCategory;
 		percentOfCompletion = (int) ((float) numberOfSolvedLevelsFromCategory / totalNumberOfLevelsFromCategory * 100);
 		Button_Category4.GetComponent<MyStageButtonManager>().StageProgressBarText = Localization.Get("Completed") + ":" + percentOfCompletion.ToString()+"%" ;
 		
 		// Category 5
 		numberOfSolvedLevelsFromCategory = MyDatabaseManager.GetNumberOfSolvedLevelFromDB(5);
 		totalNumberOfLevelsFromCategory =  MyDatabaseManager.LoadNumberOfLevelsFromDB(5);
-		Button_Category5.GetComponent<MyStageButtonManager>().StageProgressValue = (float) numberOfSolvedLevelsFromCategory / (float) totalNumberOfLevelsFromCategory;
+		Button_Category5.GetComponent<MyStageButtonManager>().StageProgressValue = (float) numberOfSolvedLevelsFromCategory / totalNumberOfLevelsFromCategory;
 		percentOfCompletion = (int) ((float) numberOfSolvedLevelsFromCategory / totalNumberOfLevelsFromCategory * 100);
 		Button_Category5.GetComponent<MyStageButtonManager>().StageProgressBarText = Localization.Get("Completed") + ":" + percentOfCompletion.ToString()+"%" ;
 		
 		// Category 6
 		numberOfSolvedLevelsFromCategory = MyDatabaseManager.GetNumberOfSolvedLevelFromDB(6);
 		totalNumberOfLevelsFromCategory =  MyDatabaseManager.LoadNumberOfLevelsFromDB(6);
-		Button_Category6.GetComponent<MyStageButtonManager>().StageProgressValue = (float) numberOfSolvedLevelsFromCategory / (float) totalNumberOfLevelsFromCategory;
+		Button_Category6.GetComponent<MyStageButtonManager>().StageProgressValue = (float) numberOfSolvedLevelsFromCategory / totalNumberOfLevelsFromCategory;
 		percentOfCompletion = (int) ((float) numberOfSolvedLevelsFromCategory / totalNumberOfLevelsFromCategory * 100);
 		Button_Category6.GetComponent<MyStageButtonManager>().StageProgressBarText = Localization.Get("Completed") + ":" + percentOfCompletion.ToString()+"%" ;
 
 		// Category 7
 		numberOfSolvedLevelsFromCategory = MyDatabaseManager.GetNumberOfSolvedLevelFromDB(7);
 		totalNumberOfLevelsFromCategory =  MyDatabaseManager.LoadNumberOfLevelsFromDB(7);
-		Button_Category7.GetComponent<MyStageButtonManager>().StageProgressValue = (float) numberOfSolvedLevelsFromCategory / (float) totalNumberOfLevelsFromCategory;
+		Button_Category7.GetComponent<MyStageButtonManager>().StageProgressValue = (float) numberOfSolvedLevelsFromCategory / totalNumberOfLevelsFromCategory;
 		percentOfCompletion = (int) ((float) numberOfSolvedLevelsFromCategory / totalNumberOfLevelsFromCategory * 100);
 		Button_Category7.GetComponent<MyStageButtonManager>().StageProgressBarText = Localization.Get("Completed") + ":" + percentOfCompletion.ToString()+"%" ;
 
 		// Category 8
 		numberOfSolvedLevelsFromCategory = MyDatabaseManager.GetNumberOfSolvedLevelFromDB(8);
 		totalNumberOfLevelsFromCategory =  MyDatabaseManager.LoadNumberOfLevelsFromDB(8);
-		Button_Category8.GetComponent<MyStageButtonManager>().StageProgressValue = (float) numberOfSolvedLevelsFromCategory / (float) totalNumberOfLevelsFromCategory;
+		Button_Category8.GetComponent<MyStageButtonManager>().StageProgressValue = (float) numberOfSolvedLevelsFromCategory / totalNumberOfLevelsFromCategory;
 		percentOfCompletion = (int) ((float) numberOfSolvedLevelsFromCategory / totalNumberOfLevelsFromCategory * 100);
 		Button_Category8.GetComponent<MyStageButtonManager>().StageProgressBarText = Localization.Get("Completed") + ":" + percentOfCompletion.ToString()+"%" ;
 	}

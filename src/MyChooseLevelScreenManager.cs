@@ -75,7 +75,7 @@ public class MyChooseLevelScreenManager : MonoBehaviour
 			// The level number is stored in the button's name with an offset of 6000.
 			// LevelButtonOnClick subtracts the same 6000, so both numbers have to change together.
 			// For example, level 12 gives a button named "6012".
-			newLevelButtonGO.name = ((localLevel + 6000)).ToString();
+			newLevelButtonGO.name = (localLevel + 6000).ToString();
 			UIEventListener.Get(newLevelButtonGO).onClick = LevelButtonOnClick;
 							
 			if(MyDatabaseManager.VerifyIfSolvedLevelFromDB(receivedCategory, receivedStage,localLevel))

@@ -87,7 +87,7 @@ public class MyChooseStageScreenManager : MonoBehaviour
 				// The stage number is stored in the button's name with an offset of 5000.
 				// StageButtonOnClick subtracts the same 5000, so both numbers have to change
 				// together.
-				newStageButtonGO.name = ((localStage + 5000)).ToString();
+				newStageButtonGO.name = (localStage + 5000).ToString();
 				UIEventListener.Get(newStageButtonGO).onClick = StageButtonOnClick;
                 newStageButtonGO.GetComponent<MyStageButtonManager>().StageText = Localization.Get("Stage") + " " + localStage.ToString();
 				
@@ -96,7 +96,7 @@ public class MyChooseStageScreenManager : MonoBehaviour
 
 				// Float division gives the bar a 0..1 value. A stage with no levels gives a total
 				// of 0, which produces NaN.
-				newStageButtonGO.GetComponent<MyStageButtonManager>().StageProgressValue = (float)numberOfSolvedLevels/(float)totalNumberOfLevels;
+				newStageButtonGO.GetComponent<MyStageButtonManager>().StageProgressValue = (float)numberOfSolvedLevels/totalNumberOfLevels;
 				
 				newStageButtonGO.GetComponent<MyStageButtonManager>().StageProgressBarText = "" + numberOfSolvedLevels + "/" + totalNumberOfLevels;
 				
@@ -116,7 +116,7 @@ public class MyChooseStageScreenManager : MonoBehaviour
 				GameObject newStageButtonGO = NGUITools.AddChild(StageButtonsGridGO,DisabledStageButton_Prefab);
 				
 				// Locked buttons have no click handler, so they cannot open the level screen.
-				newStageButtonGO.name = ((localStage + 5000)).ToString();
+				newStageButtonGO.name = (localStage + 5000).ToString();
                 newStageButtonGO.GetComponent<MyStageButtonManager>().StageText = Localization.Get("Stage") + " " + localStage.ToString();
 				newStageButtonGO.GetComponent<MyStageButtonManager>().StageProgressValue = 0;
                 // The LockedUntil text must contain a {0} placeholder to receive the required
